@@ -1,0 +1,8 @@
+namespace ElleLia.VF.Gods.Presentation
+{
+    public enum SelectedOfferingType
+    {
+        Sacrifice,
+        Ritual,
+    }
+}
