@@ -48,6 +48,8 @@ namespace ElleLia.VF.Gods.Presentation
         private GodDefinitionSO _currentGod;
 
         private IGodsSceneManager _godsManager;
+
+        private AltarRitualUiController _uiController;
         
         public UiElement MainElement => _mainElement;
 

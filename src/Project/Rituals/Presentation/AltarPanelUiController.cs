@@ -5,7 +5,6 @@ using ElleLia.VF.Gods.Logic;
 using ElleLia.VF.Movement.Logic;
 using UnityEngine;
 using UnityEngine.Localization;
-using UnityEngine.Localization.Components;
 using UnityEngine.UI;
 using ElleLia.Core.Input.Logic;
 using ElleLia.VF.UI.Presentation;
@@ -14,6 +13,16 @@ namespace ElleLia.VF.Gods.Presentation
 {
     public partial class AltarPanelUiController : PanelController
     {
+        private readonly IInputSceneManager _inputSceneManager;
+        private readonly LocalizedString _daysLocalizedString;
+        private readonly LocalizedString _hoursLocalizedString;
+        private IMovementPlayerManager _playerMovementManager;
+        private HUDPanelController _hudController;
+        private RitualsSceneManager _ritualsSceneManager;
+        private AltarRitualUiController _ritualUiController;
+        private AltarGodsListUiController _godsListUiController;
+        private AltarObjectManager _altarManager;
+
         public AltarPanelUiController(ref PanelControllerBaseData p_baseData, LocalizedString p_daysLocalizedString, LocalizedString p_hoursLocalizedString) : base(ref p_baseData)
         {
             _inputSceneManager = SceneContainer.GetElement<IInputSceneManager>(true);

@@ -43,6 +43,21 @@ namespace ElleLia.VF.Gods.Logic
             _godsSceneManager.OnChangedFavorPoints -= ChangeFavorPointsHandler;
         }
 
+        private void ChangeFavorPointsHandler(GodDefinitionSO p_god)
+        {
+            if (_godsSceneManager.GetFavorPoints(p_god) < _requiredFavorPoints)
+            {
+                return;
+            }
+
+            _unlockedGods.Add(p_god);
+
+            if (_godsDatabase.Elements.All(_unlockedGods.Contains))
+            {
+                Unlock();
+            }
+        }
+
         protected override void OnReset()
         {
             _unlockedGods.Clear();

@@ -3,7 +3,6 @@ using ElleLia.Core.Architecture.Logic;
 using System.Collections.Generic;
 
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace ElleLia.VF.Gods.Logic
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using ElleLia.Core.Access.Logic;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Save.Logic;
 using ElleLia.VF.Achievements.Data;

@@ -1,7 +1,6 @@
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Effects.Data;
 using ElleLia.Core.Effects.Logic;
-using ElleLia.VF.Gods.Data.RitualEffect;
 using ElleLia.Core.Quests.Logic;
 using UnityEngine;
 

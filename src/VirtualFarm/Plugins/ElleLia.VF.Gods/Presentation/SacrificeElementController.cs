@@ -53,6 +53,8 @@ namespace ElleLia.VF.Gods.Presentation
         private GodDefinitionSO _currentGod;
 
         private IGodsSceneManager _godsManager;
+
+        private AltarRitualUiController _uiController;
         
         public AltarRitualButtonController PerformButtonController => _performButtonController;
 

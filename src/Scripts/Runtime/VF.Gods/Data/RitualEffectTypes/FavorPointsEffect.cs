@@ -1,13 +1,9 @@
 using ElleLia.Core.Architecture.Data;
 using ElleLia.VF.Gods.Data;
 using ElleLia.VF.Gods.Logic;
-using ElleLia.VF.NotificationSystem.UI;
 using System;
 using ElleLia.Core.Quests.Logic;
 using ElleLia.VF.Extraction.Logic;
-using ElleLia.VF.Features.Interaction.Data;
-using ElleLia.VF.Items.Logic;
-using ElleLia.VF.Items.Logic.Placers;
 using UnityEngine;
 using UnityEngine.Localization;
 

@@ -9,7 +9,6 @@ using ElleLia.VF.Items.Inventory.Logic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using ElleLia.VF.Gods.Services;
 
 namespace ElleLia.VF.Gods.Presentation
 {

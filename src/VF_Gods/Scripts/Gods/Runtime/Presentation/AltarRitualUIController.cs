@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using AK.Wwise;
 using ElleLia.Core.Audio.Logic;
 using ElleLia.Core.Camera.Data;
+using ElleLia.Core.UI.Data;
 using ElleLia.Core.UI.Logic;
 using ElleLia.VF.Gods.Data;
 using ElleLia.VF.Gods.Logic;
-using ElleLia.VF.Gods.Services;
 using ElleLia.VF.Items.Inventory.Logic;
 using DG.Tweening;
 using TMPro;
@@ -20,6 +20,51 @@ namespace ElleLia.VF.Gods.Presentation
     {
         private event Action<RitualsListElementRef> OnListElementSelected;
         public event Action OnRequestChangeGod;
+
+        private const int MAX_FAVOR_POINTS = 100;
+
+        private readonly AltarRitualUiPanelSFXCollection _sfxCollection;
+        private readonly ISceneAudioManager _audioManager;
+        private readonly ICameraSceneManager _cameraManager;
+        private readonly IGodsSceneManager _godsManager;
+        private readonly IRitualsSceneManager _ritualsSceneManager;
+        private readonly DateTime.Logic.IDateTimeSceneManager _dateTimeManager;
+        private readonly List<RitualsListElementRef> _ritualElementsList = new List<RitualsListElementRef>();
+        private readonly List<(int, RitualsListElementRef)> _ritualsListElementsWithRequirements = new List<(int, RitualsListElementRef)>();
+
+        private Button _changeGodButton;
+        private Image _godIcon;
+        private Image _godFavorPointsBar;
+        private Image _addedFavorPoints;
+        private TextMeshProUGUI _godName;
+        private TextMeshProUGUI _godDesc;
+        private TextMeshProUGUI _favorPoints;
+        private CanvasGroup _ritualsGroup;
+        private CanvasGroup _sacrificesGroup;
+        private AltarTabButtonController _sacrificesTabController;
+        private AltarTabButtonController _ritualsTabController;
+        private RitualDetailsUiController _detailsController;
+        private IInventoryObjectManager _inventoryManager;
+        private Tooltip _itemInfoTooltip;
+        private LocalizedString _daysLocalizedString;
+        private LocalizedString _hoursLocalizedString;
+        private int _currentFavorPoints;
+        private GodDefinitionSO _currentGod;
+        private Tweener _favorBarTweener;
+        private bool _waitingForAnimationEnd;
+        private AltarObjectManager _manager;
+        private AltarRitualData _currentData;
+        private SelectedOfferingType _currentType;
+
+        public AltarRitualUiController(ref PanelControllerBaseData p_baseData, AltarRitualUiPanelSFXCollection p_sfxCollection) : base(ref p_baseData)
+        {
+            _sfxCollection = p_sfxCollection;
+            _audioManager = SceneContainer.GetElement<ISceneAudioManager>(true);
+            _cameraManager = SceneContainer.GetElement<ICameraSceneManager>(true);
+            _godsManager = SceneContainer.GetElement<IGodsSceneManager>(true);
+            _ritualsSceneManager = SceneContainer.GetElement<IRitualsSceneManager>(true);
+            _dateTimeManager = SceneContainer.GetElement<DateTime.Logic.IDateTimeSceneManager>(true);
+        }
         
         public override void OnStart()
         {

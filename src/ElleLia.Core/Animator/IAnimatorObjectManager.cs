@@ -1,0 +1,7 @@
+namespace ElleLia.Core.Animator.Logic
+{
+    public interface IAnimatorObjectManager
+    {
+        UnityEngine.Animator Animator { get; }
+    }
+}

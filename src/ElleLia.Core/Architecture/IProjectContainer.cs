@@ -1,0 +1,8 @@
+namespace ElleLia.Core.Architecture.Data
+{
+    public interface IProjectContainer
+    {
+        IObjectContainer Player { get; }
+        DatabasesContainer Databases { get; }
+    }
+}

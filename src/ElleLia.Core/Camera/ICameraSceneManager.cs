@@ -1,0 +1,7 @@
+namespace ElleLia.Core.Camera.Data
+{
+    public interface ICameraSceneManager
+    {
+        UnityEngine.Camera Camera { get; }
+    }
+}

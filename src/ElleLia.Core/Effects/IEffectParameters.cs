@@ -1,0 +1,7 @@
+namespace ElleLia.Core.Effects.Data
+{
+    public interface IEffectParameters
+    {
+        IEffectParameters Copy();
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElleLia.VF.Construction.Logic
+{
+    public interface IConstruction
+    {
+        ConstructionSite Site { get; }
+    }
+}

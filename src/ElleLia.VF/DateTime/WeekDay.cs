@@ -1,0 +1,13 @@
+namespace ElleLia.VF.DateTime.Data
+{
+    public enum WeekDay
+    {
+        Monday,
+        Tuesday,
+        Wednesday,
+        Thursday,
+        Friday,
+        Saturday,
+        Sunday
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ElleLia.VF.Extraction.Logic
+{
+    public interface IExtractionInteractableManager
+    {
+        event Action<IExtractionInteractableManager> OnExtract;
+    }
+}

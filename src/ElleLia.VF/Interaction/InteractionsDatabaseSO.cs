@@ -1,0 +1,12 @@
+using ElleLia.Core.Architecture.Data;
+using UnityEngine;
+
+namespace ElleLia.VF.Interaction.Data
+{
+    [CreateAssetMenu(menuName = "Databases/Interactions Database")]
+    public class InteractionsDatabaseSO : DatabaseSO<InteractionDefinitionSO>
+    {
+        [field: SerializeField]
+        public override InteractionDefinitionSO[] Elements { get; set; }
+    }
+}
