@@ -83,7 +83,7 @@ namespace ElleLia.VF.Gods.Logic
             
             foreach (GodDefinitionSO godDefinition in _godsDatabase.Elements)
             {
-                total = GetFavorPoints(godDefinition);
+                total += GetFavorPoints(godDefinition);
             }
             
             return total;
