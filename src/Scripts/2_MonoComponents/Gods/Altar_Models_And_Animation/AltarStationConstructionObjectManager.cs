@@ -31,7 +31,7 @@ namespace ElleLia.VF.Gods.Logic
             if (_roots.Count == 0)
             {
                 _altarBlueprint.GameObject.SetActive(true);
-                _altarBlueprint.Disable();
+                _altarBlueprint.Enable();
             }
 
         }
