@@ -29,7 +29,7 @@ namespace ElleLia.VF.Gods.Data
         [SerializeField][Range(0.1f, 10f)] private float _constMultiplier = 3;
 
         [OdinSerialize] private IRitualEffect[] _ritualEffects = System.Array.Empty<IRitualEffect>();
-        [OdinSerialize] private RitualItemValuePair[,] _ritualItemData = new RitualItemValuePair[0, 9];
+        [OdinSerialize] private RitualItemValuePair[,] _ritualItemData = new RitualItemValuePair[1, 9];
 
         [SerializeField] private RitualEffectDefinitionSO _effectDefinition;
 
