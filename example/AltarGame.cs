@@ -141,11 +141,11 @@ namespace ElleLia.VF.Gods.Example
         /// <summary>One frame of the game: time, timers, panels, tweens and the director move on.</summary>
         public void Frame(float p_deltaTime = FRAME_SECONDS)
         {
+            Director.Tick(p_deltaTime);
             Get<TimeSceneManager>().Update(p_deltaTime);
             Get<DateTimeSceneManager>().Update(p_deltaTime);
             Get<UiSceneManager>().Update();
             DOTween.ManualUpdate(p_deltaTime);
-            Director.Tick(p_deltaTime);
         }
 
         /// <summary>Runs frames until <paramref name="p_minutes"/> game minutes have passed.</summary>
@@ -197,7 +197,8 @@ namespace ElleLia.VF.Gods.Example
 
         /// <summary>
         /// The UI objects the player can reach: active, and under no canvas group that is hidden or blocks no
-        /// raycasts, whose name, shown text or icon is the given one, ignoring case.
+        /// raycasts, whose name, shown text or icon is the given one, ignoring case. The pointer goes to the last
+        /// one that handles it, the innermost of nested ones.
         /// </summary>
         public IEnumerable<GameObject> FindUi(string p_name)
         {
@@ -230,7 +231,7 @@ namespace ElleLia.VF.Gods.Example
 
         private bool Pointer<THandler>(string p_name, Action<THandler> p_send)
         {
-            GameObject target = FindUi(p_name).FirstOrDefault(p_object => p_object.GetComponent<THandler>() != null);
+            GameObject target = FindUi(p_name).Where(p_object => p_object.GetComponent<THandler>() != null).LastOrDefault();
             if (target == null)
             {
                 return false;

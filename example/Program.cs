@@ -265,9 +265,14 @@ namespace ElleLia.VF.Gods.Example
             for (int i = 0; i < p_object.transform.childCount; i++)
             {
                 GameObject child = p_object.transform.GetChild(i).gameObject;
+                if (!child.activeSelf)
+                {
+                    continue;
+                }
+
                 string name = child.name.Replace("(Clone)", "");
                 names[name] = names.TryGetValue(name, out int count) ? count + 1 : 1;
-                AddUi(child, $"{p_path}/{name}{(names[name] > 1 ? "#" + names[name] : "")}", p_state);
+                AddUi(child, child.GetComponent<PanelView>() != null ? "ui " + name : $"{p_path}/{name}{(names[name] > 1 ? "#" + names[name] : "")}", p_state);
             }
         }
     }

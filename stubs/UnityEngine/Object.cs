@@ -132,7 +132,9 @@ namespace UnityEngine
 
             if (type.IsSerializable && type.Assembly != typeof(object).Assembly)
             {
-                copy = RuntimeHelpers.GetUninitializedObject(type);
+                copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+                    ? Activator.CreateInstance(type, true)
+                    : RuntimeHelpers.GetUninitializedObject(type);
                 p_copies[p_value] = copy;
                 CopySerializedFields(p_value, copy, p_copies);
                 return copy;
