@@ -142,8 +142,8 @@ namespace ElleLia.VF.Gods.Example
         public void Frame(float p_deltaTime = FRAME_SECONDS)
         {
             Director.Tick(p_deltaTime);
-            Get<TimeSceneManager>().Update(p_deltaTime);
             Get<DateTimeSceneManager>().Update(p_deltaTime);
+            Get<TimeSceneManager>().Update(p_deltaTime);
             Get<UiSceneManager>().Update();
             DOTween.ManualUpdate(p_deltaTime);
         }

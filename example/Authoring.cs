@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace ElleLia.VF.Gods.Example
 {
@@ -55,11 +54,5 @@ namespace ElleLia.VF.Gods.Example
         }
 
         public static Sprite Sprite(string p_name) => new Sprite { name = p_name };
-
-        public static Object Named(Object p_object, string p_name)
-        {
-            p_object.name = p_name;
-            return p_object;
-        }
     }
 }

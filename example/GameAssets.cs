@@ -118,6 +118,7 @@ namespace ElleLia.VF.Gods.Example
         private static RituralConfigSO Offering(uint p_id, string p_assetName, string p_name, GodDefinitionSO p_god, int p_requiredFavor, int p_hours, int p_favorPoints,
             RitualEffectDefinitionSO p_effect, params (ItemSchemeSO Item, int Amount)[] p_items)
         {
+            // An offering without items keeps the sacrifice table it was made with, as an asset never edited does.
             RitualItemValuePair[,] items = new RitualItemValuePair[1, 9];
             for (int i = 0; i < p_items.Length; i++)
             {
@@ -125,9 +126,10 @@ namespace ElleLia.VF.Gods.Example
             }
 
             FavorPointsEffect favorPoints = Set(new FavorPointsEffect(), ("_additionalPoints", p_favorPoints), ("_labelLocalizedText", Text("Favor +{0}")));
-            return Asset<RituralConfigSO>(p_assetName, ("_elementID", new UintID(p_id)), ("_name", Text(p_name)), ("_desc", Text($"{p_name} for {p_god?.Name ?? "every god"}.")),
+            RituralConfigSO config = Asset<RituralConfigSO>(p_assetName, ("_elementID", new UintID(p_id)), ("_name", Text(p_name)), ("_desc", Text($"{p_name} for {p_god?.Name ?? "every god"}.")),
                 ("_god", p_god), ("_requiredFavorPoints", p_requiredFavor), ("_ritualImage", Sprite(p_assetName)), ("_baseHoursDuration", p_hours),
-                ("_ritualEffects", new IRitualEffect[] { favorPoints }), ("_ritualItemData", items), ("_effectDefinition", p_effect));
+                ("_ritualEffects", new IRitualEffect[] { favorPoints }), ("_effectDefinition", p_effect));
+            return p_items.Length == 0 ? config : Set(config, ("_ritualItemData", items));
         }
 
         private static InteractionDefinitionSO Interaction(uint p_id, string p_name, string p_text)
