@@ -29,7 +29,7 @@ namespace ElleLia.VF.Gods.Example
     public static class Program
     {
         private const string HELP = "actions: look <object> | interact [<object>] | extract <root> | build | escape | press <key> | click <name or text> | "
-            + "point <name or text> | point away <name or text> | wait <minutes> | save | load | state | help";
+            + "point <name or text> | point away <name or text> | wait <minutes> | search <ritual config> | save | load | state | help";
 
         private static readonly string[] PANELS = { "HUD", "Interaction_Prompt", "Altar_Panel", "Selection (SubPanel)", "Gods_List (SubPanel)" };
 
@@ -131,6 +131,9 @@ namespace ElleLia.VF.Gods.Example
                     }
                     p_game.Wait(minutes);
                     return null;
+                case "search":
+                    string[] found = p_game.Assets.RitualsDatabase.Elements.Where(p_ritual => p_ritual.IsMatch(rest)).Select(p_ritual => $"{p_ritual.name} ({p_ritual.ElementID.ToHex()})").ToArray();
+                    return found.Length == 0 ? $"No ritual config matches \"{rest}\"." : "Ritual configs found: " + string.Join(", ", found);
                 case "save":
                     p_saveFile = p_game.Save();
                     return "Saved.";

@@ -16,6 +16,7 @@ namespace ElleLia.VF.Gods.Tests
             Assert.Contains("active ritual Blessing of the sun: for Solar, 299 minutes left", output);
             Assert.Contains("achievement Devout_Achievement: unlocked", output);
             Assert.Contains("quest The first ritual: completed", output);
+            Assert.Contains("Ritual configs found: Harvest_Rain_Ritual_SO (00000017)", output);
             int loaded = output.IndexOf("Loaded into a freshly built scene.", StringComparison.Ordinal);
             Assert.True(loaded > 0);
             Assert.Contains("active ritual Feast of all gods: for Solar, 239 minutes left", output.Substring(loaded));
