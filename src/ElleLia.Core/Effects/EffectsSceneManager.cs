@@ -59,16 +59,9 @@ namespace ElleLia.Core.Effects.Logic
                 return;
             }
 
-            int index = _effects.FindIndex(p_effect => p_effect.Data.Container == p_container && p_effect.Controller == controller);
-            if (index >= 0)
+            foreach (ICondition condition in Remove(p_container, p_definition)?.Conditions ?? System.Array.Empty<ICondition>())
             {
-                (EffectsController Controller, IEffectData Data) replaced = _effects[index];
-                _effects.RemoveAt(index);
-                foreach (ICondition condition in replaced.Data.Conditions)
-                {
-                    condition.Deactivate(p_container);
-                }
-                controller.Remove(replaced.Data, false);
+                condition.Deactivate(p_container);
             }
 
             Start(controller, controller.CreateEffectData(p_container, p_conditions, p_parameters?.Copy()));
@@ -81,13 +74,22 @@ namespace ElleLia.Core.Effects.Logic
 
         public void RemoveEffect(IObjectContainer p_container, EffectDefinitionSO p_definition)
         {
+            Remove(p_container, p_definition);
+        }
+
+        /// <summary>Takes the object's effect of the definition off, if it has one, and returns its data.</summary>
+        private IEffectData Remove(IObjectContainer p_container, EffectDefinitionSO p_definition)
+        {
             int index = _effects.FindIndex(p_effect => p_effect.Data.Container == p_container && p_effect.Controller.Definition == p_definition);
-            if (index >= 0)
+            if (index < 0)
             {
-                (EffectsController Controller, IEffectData Data) effect = _effects[index];
-                _effects.RemoveAt(index);
-                effect.Controller.Remove(effect.Data, false);
+                return null;
             }
+
+            (EffectsController controller, IEffectData data) = _effects[index];
+            _effects.RemoveAt(index);
+            controller.Remove(data, false);
+            return data;
         }
 
         private void Start(EffectsController p_controller, IEffectData p_data)

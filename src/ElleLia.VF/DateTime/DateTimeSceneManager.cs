@@ -62,8 +62,7 @@ namespace ElleLia.VF.DateTime.Logic
 
         public void ClearPublisherTimers(object p_publisher, bool p_invokeCallbacks)
         {
-            List<(ulong EndMinute, object Publisher, Action Callback)> cleared = _timers.FindAll(p_timer => p_timer.Publisher == p_publisher);
-            _timers.RemoveAll(p_timer => p_timer.Publisher == p_publisher);
+            List<(ulong EndMinute, object Publisher, Action Callback)> cleared = TakeTimers(p_timer => p_timer.Publisher == p_publisher);
 
             if (p_invokeCallbacks)
             {
@@ -76,8 +75,7 @@ namespace ElleLia.VF.DateTime.Logic
             ulong dayBefore = Day.TotalGameMinutes / GameDay.MINUTES_PER_DAY;
             Day.AddMinutes(p_minutes);
 
-            List<(ulong EndMinute, object Publisher, Action Callback)> ended = _timers.FindAll(p_timer => p_timer.EndMinute <= Day.TotalGameMinutes);
-            _timers.RemoveAll(p_timer => p_timer.EndMinute <= Day.TotalGameMinutes);
+            List<(ulong EndMinute, object Publisher, Action Callback)> ended = TakeTimers(p_timer => p_timer.EndMinute <= Day.TotalGameMinutes);
             ended.Sort((p_first, p_second) => p_first.EndMinute.CompareTo(p_second.EndMinute));
             ended.ForEach(p_timer => p_timer.Callback());
 
@@ -85,6 +83,13 @@ namespace ElleLia.VF.DateTime.Logic
             {
                 Calendar.NextDay();
             }
+        }
+
+        private List<(ulong EndMinute, object Publisher, Action Callback)> TakeTimers(Predicate<(ulong EndMinute, object Publisher, Action Callback)> p_match)
+        {
+            List<(ulong EndMinute, object Publisher, Action Callback)> taken = _timers.FindAll(p_match);
+            _timers.RemoveAll(p_match);
+            return taken;
         }
 
         private void Save(ISaveRegisterController p_register)
