@@ -16,7 +16,9 @@ using ElleLia.VF.Construction.Logic;
 using ElleLia.VF.DateTime.Logic;
 using ElleLia.VF.Extraction.Data;
 using ElleLia.VF.Gods.Logic;
+using ElleLia.VF.Gods.Presentation;
 using ElleLia.VF.Interaction.Logic;
+using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Logic;
 using ElleLia.VF.Movement.Logic;
 using ElleLia.VF.Notification.Logic;
@@ -44,6 +46,8 @@ namespace ElleLia.VF.Gods.Example
         public readonly GameAssets Assets;
         public readonly ProjectContainer Project;
         public readonly GameObject PlayerObject;
+        private readonly Dictionary<ItemSchemeSO, SacrificeItemListElementRef> _sacrificeItems = new Dictionary<ItemSchemeSO, SacrificeItemListElementRef>();
+        private GameObject _sacrificeItemsList;
 
         public AltarGame(GameAssets p_assets = null)
         {
@@ -106,6 +110,9 @@ namespace ElleLia.VF.Gods.Example
             new QuestsSceneManager(Scene, Assets.Quests, Assets.QuestsSave);
             new AchievementsSceneManager(Scene, new[] { Assets.DevoutAchievement, Assets.BelovedAchievement }, Assets.AchievementsSave);
             new UiSceneManager(Scene, SceneUi.Build(Canvas, Assets));
+            _sacrificeItemsList = Node("Sacrifice_Items", Canvas);
+            _sacrificeItems.Clear();
+            UpdateSacrificeItems();
 
             Scene.InitializeElements();
             ObjectInstaller.InstallObjects(BuildAltarStation(), Scene);
@@ -146,6 +153,29 @@ namespace ElleLia.VF.Gods.Example
             Get<TimeSceneManager>().Update(p_deltaTime);
             Get<UiSceneManager>().Update();
             DOTween.ManualUpdate(p_deltaTime);
+            UpdateSacrificeItems();
+        }
+
+        /// <summary>The game's list of items to sacrifice: a counter for each item the player holds, up to the amount held.</summary>
+        private void UpdateSacrificeItems()
+        {
+            foreach (KeyValuePair<ItemSchemeSO, int> item in GetPlayer<InventoryObjectManager>().Items)
+            {
+                if (!_sacrificeItems.TryGetValue(item.Key, out SacrificeItemListElementRef element))
+                {
+                    element = _sacrificeItems[item.Key] = SceneUi.SacrificeItem(_sacrificeItemsList, item.Key.Data.LocalizedName.GetLocalizedString());
+                }
+
+                element.UpdateValues(new Item(item.Key), item.Value);
+                if (item.Value > 0)
+                {
+                    element.Enable();
+                }
+                else
+                {
+                    element.Disable();
+                }
+            }
         }
 
         /// <summary>Runs frames until <paramref name="p_minutes"/> game minutes have passed.</summary>

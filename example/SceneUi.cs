@@ -35,6 +35,20 @@ namespace ElleLia.VF.Gods.Example
             return new[] { hudView, promptView, altarView };
         }
 
+        /// <summary>
+        /// The game's list of items to sacrifice, a panel outside this module: a counter for an item, its plus and minus
+        /// buttons named after the item and wired to the counter.
+        /// </summary>
+        public static SacrificeItemListElementRef SacrificeItem(GameObject p_list, string p_name)
+        {
+            GameObject root = Node(p_name, p_list);
+            SacrificeItemListElementRef element = Add<SacrificeItemListElementRef>(root, ("_iconImage", Child<Image>("Icon", root)), ("_nameText", Child<TextMeshProUGUI>("Name", root)),
+                ("_plusButton", Child<Button>(p_name + "_Plus", root)), ("_minusButton", Child<Button>(p_name + "_Minus", root)), ("_valueText", Child<TextMeshProUGUI>("Value", root)));
+            element.PlusButton.onClick.AddListener(element.IncreaseCounter);
+            element.MinusButton.onClick.AddListener(element.DecreaseCounter);
+            return element;
+        }
+
         private static PanelView BuildGodsList(GameObject p_root, GameAssets p_assets)
         {
             GameObject list = Node("Gods", p_root);

@@ -1,12 +1,10 @@
+using System.Linq;
 using ElleLia.VF.Gods.Data;
 using ElleLia.VF.Gods.Example;
 using ElleLia.VF.Gods.Presentation;
-using ElleLia.VF.Items.Data;
+using ElleLia.VF.Items.Inventory.Logic;
 using TMPro;
-using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
-using static ElleLia.VF.Gods.Example.Authoring;
 
 namespace ElleLia.VF.Gods.Tests
 {
@@ -25,28 +23,28 @@ namespace ElleLia.VF.Gods.Tests
         }
 
         [Fact]
-        public void The_sacrifice_amount_counter_stays_between_zero_and_its_maximum_and_its_buttons_switch_together()
+        public void The_sacrifice_amount_counter_stays_between_zero_and_the_amount_held_and_its_buttons_switch_together()
         {
-            GameObject root = Node("Sacrifice_Item", null);
-            TextMeshProUGUI name = Child<TextMeshProUGUI>("Name", root), value = Child<TextMeshProUGUI>("Value", root);
-            SacrificeItemListElementRef element = Add<SacrificeItemListElementRef>(root, ("_iconImage", Child<Image>("Icon", root)), ("_nameText", name),
-                ("_plusButton", Child<Button>("Plus", root)), ("_minusButton", Child<Button>("Minus", root)), ("_valueText", value));
+            AltarGame game = new AltarGame();
+            SacrificeItemListElementRef honey = game.Canvas.GetComponentsInChildren<SacrificeItemListElementRef>().Single(p_element => p_element.Item.Scheme == game.Assets.Honey);
+            TextMeshProUGUI value = honey.GetComponentsInChildren<TextMeshProUGUI>().Single(p_text => p_text.name == "Value");
 
-            element.UpdateValues(new Item(new GameAssets().Wheat), 2);
-            Assert.Equal("Wheat", name.text);
-            element.DecreaseCounter();
-            Assert.Equal("0/2", value.text);
-            element.IncreaseCounter();
-            element.IncreaseCounter();
-            element.IncreaseCounter();
-            Assert.Equal("2/2", value.text);
-            element.DecreaseCounter();
-            Assert.Equal(("1/2", 1), (value.text, element.Value));
+            Assert.True(game.Click("Honey_Minus"));
+            Assert.Equal("0/3", value.text);
+            for (int i = 0; i < 4; i++)
+            {
+                game.Click("Honey_Plus");
+            }
+            Assert.Equal("3/3", value.text);
+            game.Click("Honey_Minus");
+            Assert.Equal(("2/3", 2), (value.text, honey.Value));
 
-            element.Disable();
-            Assert.False(element.PlusButton.interactable || element.MinusButton.interactable);
-            element.Enable();
-            Assert.True(element.PlusButton.interactable && element.MinusButton.interactable);
+            game.GetPlayer<InventoryObjectManager>().Remove(game.Assets.Honey, null, 3);
+            game.Frame();
+            Assert.False(honey.PlusButton.interactable || honey.MinusButton.interactable);
+            game.GetPlayer<InventoryObjectManager>().Add(game.Assets.Honey, 1);
+            game.Frame();
+            Assert.True(honey.PlusButton.interactable && honey.MinusButton.interactable);
         }
     }
 }
