@@ -46,7 +46,6 @@ namespace ElleLia.VF.Gods.Example
         public readonly GameAssets Assets;
         public readonly ProjectContainer Project;
         public readonly GameObject PlayerObject;
-        private readonly Dictionary<ItemSchemeSO, SacrificeItemListElementRef> _sacrificeItems = new Dictionary<ItemSchemeSO, SacrificeItemListElementRef>();
         private GameObject _sacrificeItemsList;
 
         public AltarGame(GameAssets p_assets = null)
@@ -111,7 +110,6 @@ namespace ElleLia.VF.Gods.Example
             new AchievementsSceneManager(Scene, new[] { Assets.DevoutAchievement, Assets.BelovedAchievement }, Assets.AchievementsSave);
             new UiSceneManager(Scene, SceneUi.Build(Canvas, Assets));
             _sacrificeItemsList = Node("Sacrifice_Items", Canvas);
-            _sacrificeItems.Clear();
             UpdateSacrificeItems();
 
             Scene.InitializeElements();
@@ -161,10 +159,8 @@ namespace ElleLia.VF.Gods.Example
         {
             foreach (KeyValuePair<ItemSchemeSO, int> item in GetPlayer<InventoryObjectManager>().Items)
             {
-                if (!_sacrificeItems.TryGetValue(item.Key, out SacrificeItemListElementRef element))
-                {
-                    element = _sacrificeItems[item.Key] = SceneUi.SacrificeItem(_sacrificeItemsList, item.Key.Data.LocalizedName.GetLocalizedString());
-                }
+                SacrificeItemListElementRef element = _sacrificeItemsList.GetComponentsInChildren<SacrificeItemListElementRef>().FirstOrDefault(p_element => p_element.Item.Scheme == item.Key)
+                    ?? SceneUi.SacrificeItem(_sacrificeItemsList, item.Key.Data.LocalizedName.GetLocalizedString());
 
                 element.UpdateValues(new Item(item.Key), item.Value);
                 if (item.Value > 0)
