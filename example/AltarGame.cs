@@ -76,7 +76,8 @@ namespace ElleLia.VF.Gods.Example
         /// <summary>
         /// The scene's managers are made first (the host's, then Zenject's; the rituals installer goes before the
         /// gods installer, so that on load the gods' saved points are set after the rituals re-apply their effects),
-        /// then the managers that load effects, run quests and achievements; then every element is initialized,
+        /// then the happiness (so that on the hour it reads the favor after that hour's decay), the managers that load
+        /// effects, run quests and achievements; then every element is initialized,
         /// then the altar station is installed.
         /// </summary>
         private void BuildScene()
@@ -95,7 +96,6 @@ namespace ElleLia.VF.Gods.Example
             new CameraSceneManager(Scene, cameraObject.GetComponent<Camera>());
             new NotificationSceneManager(Scene);
             new SettlersSceneManager(Scene, "Ada", "Bran", "Cora");
-            new HappinessSceneManager(Scene, Assets.HappinessConfig);
             new InputSceneManager(Scene, new Dictionary<string, string> { { "ClosePanel", "Escape" }, { "Interact", "E" } });
             new InteractionSceneManager(Scene);
 
@@ -105,6 +105,7 @@ namespace ElleLia.VF.Gods.Example
             diContainer.Install(Assets.GodsInstaller);
             diContainer.ResolveRoots();
 
+            new HappinessSceneManager(Scene, Assets.HappinessConfig);
             new EffectsSceneManager(Scene, Assets.EffectsSave);
             new QuestsSceneManager(Scene, Assets.Quests, Assets.QuestsSave);
             new AchievementsSceneManager(Scene, new[] { Assets.DevoutAchievement, Assets.BelovedAchievement }, Assets.AchievementsSave);

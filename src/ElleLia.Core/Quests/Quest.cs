@@ -7,7 +7,10 @@ using UnityEngine;
 
 namespace ElleLia.Core.Quests.Logic
 {
-    /// <summary>Runs its nodes (quest nodes and logic nodes) in order, and saves each quest node under a register of its own.</summary>
+    /// <summary>
+    /// Runs its nodes (quest nodes and logic nodes) in order, and saves each quest node under a register of its own; on
+    /// load, the logic nodes before the loaded node run again, in order, as reaching them did.
+    /// </summary>
     [Serializable]
     public class Quest
     {
@@ -61,6 +64,11 @@ namespace ElleLia.Core.Quests.Logic
         {
             Stop();
             _index = p_register.GetValue<int>(0);
+
+            foreach (LogicNode logicNode in _nodes.Take(_index).OfType<LogicNode>())
+            {
+                logicNode.Execute(_player);
+            }
 
             QuestNode[] nodes = _nodes.OfType<QuestNode>().ToArray();
             int nodeIndex = 0;
