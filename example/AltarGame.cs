@@ -15,6 +15,7 @@ using ElleLia.VF.Achievements.Logic;
 using ElleLia.VF.Construction.Logic;
 using ElleLia.VF.DateTime.Logic;
 using ElleLia.VF.Extraction.Data;
+using ElleLia.VF.Extraction.Logic;
 using ElleLia.VF.Gods.Logic;
 using ElleLia.VF.Gods.Presentation;
 using ElleLia.VF.Interaction.Logic;
@@ -42,6 +43,7 @@ namespace ElleLia.VF.Gods.Example
     public class AltarGame
     {
         public const float FRAME_SECONDS = 1f;
+        private const string FARM_SAVE_ID = "farm";
 
         public readonly GameAssets Assets;
         public readonly ProjectContainer Project;
@@ -184,9 +186,25 @@ namespace ElleLia.VF.Gods.Example
             }
         }
 
-        public Dictionary<string, SaveRegister> Save() => Get<SaveSceneManager>().Save();
+        /// <summary>The module's registers, and the farm's, which the game saves: the roots that are out, whether the altar is built, the player's items.</summary>
+        public Dictionary<string, SaveRegister> Save()
+        {
+            Dictionary<string, SaveRegister> saveFile = Get<SaveSceneManager>().Save();
+            SaveRegister farm = new SaveRegister(FARM_SAVE_ID);
+            farm.SetValue(0u, World.GetComponentsInChildren<ObjectInstaller>(true)
+                .Where(p_installer => p_installer.ObjectContainer?.GetElement<ExtractionInteractableManager>()?.IsExtracted == true)
+                .Select(p_installer => p_installer.name).ToArray());
+            farm.SetValue(1u, Get<RitualsSceneManager>().AltarObjectManagers.Count > 0);
+            farm.SetValue(2u, new Dictionary<ItemSchemeSO, int>(GetPlayer<InventoryObjectManager>().Items));
+            saveFile[FARM_SAVE_ID] = farm;
+            return saveFile;
+        }
 
-        /// <summary>Tears the scene down, builds it afresh and loads the saved state into it.</summary>
+        /// <summary>
+        /// Tears the scene down, sets the player's items back and builds the scene afresh; brings the station to its
+        /// saved state through the player's own actions; only then loads the module's registers, so that the built
+        /// altar's start favor points do not add to the loaded points.
+        /// </summary>
         public void Load(Dictionary<string, SaveRegister> p_saveFile)
         {
             foreach (ObjectInstaller installer in World.GetComponentsInChildren<ObjectInstaller>(true).Where(p_installer => p_installer.ObjectContainer != null))
@@ -195,7 +213,32 @@ namespace ElleLia.VF.Gods.Example
             }
 
             Scene.DisposeElements();
+            SaveRegister farm = p_saveFile[FARM_SAVE_ID];
+            InventoryObjectManager inventory = GetPlayer<InventoryObjectManager>();
+            foreach (ItemSchemeSO item in inventory.Items.Keys.ToArray())
+            {
+                inventory.Remove(item, null, inventory.GetItemAmount(item));
+            }
+
+            foreach (KeyValuePair<ItemSchemeSO, int> item in farm.GetValue<Dictionary<ItemSchemeSO, int>>(2u))
+            {
+                inventory.Add(item.Key, item.Value);
+            }
+
             BuildScene();
+            foreach (string root in farm.GetValue<string[]>(0u))
+            {
+                Look(root);
+                Interact();
+            }
+
+            if (farm.GetValue<bool>(1u))
+            {
+                Look("Altar_Blueprint");
+                Interact();
+            }
+
+            GetPlayer<InteractionPlayerManager>().Select(null);
             Get<SaveSceneManager>().Load(p_saveFile);
         }
 

@@ -19,7 +19,10 @@ namespace ElleLia.VF.Gods.Tests
             Assert.Contains("Ritual configs found: Harvest_Rain_Ritual_SO (00000017)", output);
             int loaded = output.IndexOf("Loaded into a freshly built scene.", StringComparison.Ordinal);
             Assert.True(loaded > 0);
-            Assert.Contains("active ritual Feast of all gods: for Solar, 239 minutes left", output.Substring(loaded));
+            string afterLoad = output.Substring(loaded);
+            Assert.Contains("active ritual Feast of all gods: for Solar, 239 minutes left", afterLoad);
+            Assert.Contains("inventory Wheat: 3", afterLoad);
+            Assert.Contains("Favor_Points: \"<color=#FF991F>35</color>/100\"", afterLoad);
         }
 
         [Fact]
