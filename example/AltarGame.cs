@@ -213,6 +213,8 @@ namespace ElleLia.VF.Gods.Example
             }
 
             Scene.DisposeElements();
+            UnityEngine.Object.Destroy(World);
+            UnityEngine.Object.Destroy(Canvas);
             SaveRegister farm = p_saveFile[FARM_SAVE_ID];
             InventoryObjectManager inventory = GetPlayer<InventoryObjectManager>();
             foreach (ItemSchemeSO item in inventory.Items.Keys.ToArray())

@@ -51,6 +51,22 @@ namespace ElleLia.VF.Gods.Tests
         }
 
         [Fact]
+        public void A_copied_condition_follows_its_ritual_and_one_with_no_ritual_ends_its_effect_at_once()
+        {
+            AltarGame game = new AltarGame();
+            game.Get<RitualsSceneManager>().ProcessRitual(game.Assets.Sun, game.Assets.SunBlessing, 6);
+            ICondition copy = ((RitualEffectCondition)PlayerCondition(game, game.Assets.SunBlessing)).Copy();
+            copy.Activate(game.Project.Player);
+            Assert.False(copy.IsMet);
+            game.Wait(360);
+            Assert.True(copy.IsMet);
+
+            EffectsSceneManager effects = game.Get<EffectsSceneManager>();
+            effects.AddEffect(game.Project.Player, new ICondition[] { new RitualEffectCondition() }, game.Assets.HarvestRain.EffectDefinition, new RitualEffect.Parameters());
+            Assert.Empty(effects.GetEffects(game.Project.Player));
+        }
+
+        [Fact]
         public void Performing_a_running_ritual_again_replaces_it()
         {
             AltarGame game = new AltarGame();

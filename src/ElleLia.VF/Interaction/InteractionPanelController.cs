@@ -35,7 +35,7 @@ namespace ElleLia.VF.Interaction.Presentation
         private void SelectedChangedHandler(IInteractableObjectManager p_interactable)
         {
             _currentSubcontroller?.Disable();
-            _currentSubcontroller = p_interactable?.InteractionDefinition == null ? null
+            _currentSubcontroller = p_interactable?.InteractionDefinition == null || !p_interactable.CanBeSelected ? null
                 : Array.Find(_subcontrollers, p_subcontroller => p_subcontroller.InteractionDefinitionID == p_interactable.InteractionDefinition.ElementID.Value);
 
             if (_currentSubcontroller == null)

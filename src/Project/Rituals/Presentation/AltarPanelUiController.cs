@@ -55,6 +55,9 @@ namespace ElleLia.VF.Gods.Presentation
             base.OnDispose();
             _ritualUiController.OnRequestChangeGod -= ChangeGodRequest;
             _godsListUiController.OnChosenGod -= OnChosenGodHandler;
+            _godsListUiController.OnChosenWarriors -= OnChosenWarriorsHandler;
+            _ritualsSceneManager.OnUserChangedState -= StageChangedHandler;
+            _inputSceneManager.UiInputLayout.ClosePanel.OnPerformed -= InputEscapeHandler;
         }
 
         private void StageChangedHandler(AltarObjectManager p_altarManager)

@@ -75,6 +75,7 @@ namespace ElleLia.VF.Gods.Logic
             OnGetEffectTimeModifier = null;
 
             _saveSceneManager.UnsubscribeRegister(_saveRef, Save, Load);
+            _dateTimeSceneManager.Day.OnMinutesAdded -= CalculatePoints;
         }
 
         public int GetFavorPoints()

@@ -78,12 +78,15 @@ namespace ElleLia.VF.Gods.Logic
 
         public void Deactivate(IObjectContainer p_container)
         {
+            if (_ritualsSceneManager == null)
+                return;
+
             _ritualsSceneManager.OnRitualEffectEnded -= RitualEffectEnded;
             _timeSceneManager.OnCustomTick           -= Tick;
         }
 
         public ICondition Copy()
-            => new RitualEffectCondition();
+            => new RitualEffectCondition(_ritualConfig) { _loadedRitualID = _loadedRitualID };
 
         private void Tick()
         {
