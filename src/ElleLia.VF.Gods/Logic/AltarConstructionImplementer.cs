@@ -42,14 +42,14 @@ namespace ElleLia.VF.Gods.Logic
             _construction.Site.OnFunctionalElementInstantiated += FunctionalElementInstantiatedHandler;
         }
 
-        private void FunctionalElementInstantiatedHandler(FunctionalObject p_obj)
+        private void FunctionalElementInstantiatedHandler(FunctionalObject p_functionalObject)
         {
-            ObjectInstaller[] installers = p_obj.References.Object.GetComponentsInChildren<ObjectInstaller>();
+            ObjectInstaller[] installers = p_functionalObject.References.Object.GetComponentsInChildren<ObjectInstaller>();
             foreach (ObjectInstaller installer in installers)
             {
                 if (installer == null)
                 {
-                    Debug.LogError($"Failed to get object installer from \"{p_obj.References.Object.name}\"");
+                    Debug.LogError($"Failed to get object installer from \"{p_functionalObject.References.Object.name}\"");
                     return;
                 }
 

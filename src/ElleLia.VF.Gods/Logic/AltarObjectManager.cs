@@ -76,9 +76,9 @@ namespace ElleLia.VF.Gods.Logic
             _ritualsSceneManager.RemoveAltarObject(this);
         }
 
-        public bool TryCreateInteraction(IInteractionObjectManager p_insitgator, RaycastHit p_hitData, out Interaction.Logic.Interaction p_interaction)
+        public bool TryCreateInteraction(IInteractionObjectManager p_instigator, RaycastHit p_hitData, out Interaction.Logic.Interaction p_interaction)
         {
-            _interaction = new AltarInteraction(p_insitgator, this);
+            _interaction = new AltarInteraction(p_instigator, this);
             p_interaction = _interaction;
             return true;
         }
@@ -133,7 +133,7 @@ namespace ElleLia.VF.Gods.Logic
             _ritualsSceneManager.ProcessRitual(p_godDefinition,p_config, GetTotalHours(p_config, p_godDefinition));
         }
         
-        private void OnStoppedHandler(PlayableDirector p_obj)
+        private void OnStoppedHandler(PlayableDirector p_playableDirector)
         {
             _playableDirector.stopped -= OnStoppedHandler;
             _isPlayingAnimation = false;

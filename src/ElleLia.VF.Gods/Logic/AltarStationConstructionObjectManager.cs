@@ -24,9 +24,9 @@ namespace ElleLia.VF.Gods.Logic
             }
         }
 
-        private void OnRootExtracted(ElleLia.VF.Extraction.Logic.IExtractionInteractableManager obj)
+        private void OnRootExtracted(ElleLia.VF.Extraction.Logic.IExtractionInteractableManager p_root)
         {
-            _roots.Remove((AltarRootsInteractableManager)obj);
+            _roots.Remove((AltarRootsInteractableManager)p_root);
 
             if (_roots.Count == 0)
             {

@@ -253,9 +253,9 @@ namespace ElleLia.VF.Gods.Presentation
         {
             _ritualElementsList.Clear();
 
-            foreach (RectTransform o in p_element.RuntimeElements)
+            foreach (RectTransform elementTransform in p_element.RuntimeElements)
             {
-                RitualsListElementRef runtimeElement = o.GetComponent<RitualsListElementRef>();
+                RitualsListElementRef runtimeElement = elementTransform.GetComponent<RitualsListElementRef>();
                 OnListElementSelected -= runtimeElement.ToggleSelection;
             }
 
