@@ -42,7 +42,7 @@ namespace ElleLia.VF.Gods.Logic
 
             _percentageReducedPerCycle = p_percentageReducedPerCycle;
             _cycleTimeInHours = p_cycleTimeInHours;
-            _saveRef = (SaveContainerElementRef)p_saveRef;
+            _saveRef = p_saveRef;
             
             _favorGodsPoints = new Dictionary<GodDefinitionSO, FavorPointsData>(_godsDatabase.Elements.Length);
         }

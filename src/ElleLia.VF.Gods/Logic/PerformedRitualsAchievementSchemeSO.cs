@@ -132,11 +132,8 @@ namespace ElleLia.VF.Gods.Logic
 
         private bool CheckPerformedRituals()
         {
-            foreach ((GodDefinitionSO God, RituralConfigSO Ritual) tuple in _ritualsToPerformed)
+            foreach ((GodDefinitionSO god, RituralConfigSO ritual) in _ritualsToPerformed)
             {
-                GodDefinitionSO      god    = tuple.God;
-                RituralConfigSO ritual = tuple.Ritual;
-
                 bool isRitualPerformed = _todayPerformedRituals.Any(performed => performed.God == god && performed.Ritual == ritual);
 
                 if (!isRitualPerformed)
