@@ -114,7 +114,7 @@ namespace ElleLia.VF.Gods.Logic
         
         internal int GetTotalHours(RituralConfigSO p_config,GodDefinitionSO p_godDefinition)
         {
-            return Mathf.CeilToInt(((p_config.BaseMonthsDuration * _dateTimeManager.Config.CalendarConfig.MonthWeeks * System.Enum.GetNames(typeof(WeekDay)).Length * 24) + p_config.BaseHoursDuration) * p_config.ConstMultiplier * (_godsSceneManager.GetFavorPoints(p_godDefinition) / 100f) * _godsSceneManager.GetEffectTimeModifier());
+            return Mathf.CeilToInt(((p_config.BaseMonthsDuration * _dateTimeManager.Config.CalendarConfig.MonthWeeks * System.Enum.GetNames(typeof(WeekDay)).Length * 24) + p_config.BaseHoursDuration) * p_config.ConstMultiplier * (_godsSceneManager.GetFavorPoints(p_godDefinition) / (float)GodsSceneManager.MAX_FAVOR_POINTS) * _godsSceneManager.GetEffectTimeModifier());
         }
 
         internal void PlayRitualAnimation(AltarRitualData p_ritualData)

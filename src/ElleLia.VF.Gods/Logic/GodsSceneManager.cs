@@ -204,7 +204,7 @@ namespace ElleLia.VF.Gods.Logic
                     continue;
                 }
                 
-                float points = Mathf.Clamp(Mathf.Ceil(favorPointsData.Points * (1 - _percentageReducedPerCycle / 100)), 0, 100);
+                float points = Mathf.Clamp(Mathf.Ceil(favorPointsData.Points * (1 - _percentageReducedPerCycle / 100)), 0, MAX_FAVOR_POINTS);
                 
                 _favorGodsPoints[_godsDatabase.Elements[i]] = new FavorPointsData
                 {

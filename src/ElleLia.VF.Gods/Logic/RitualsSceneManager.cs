@@ -169,7 +169,7 @@ namespace ElleLia.VF.Gods.Logic
             
             int[] favourPoints = Container.GetElement<IGodsSceneManager>(true).GetFavorsPoints();
             int favourPointsTotal = favourPoints.Sum();
-            int favourMaxPointsTotal = 100 * favourPoints.Length;
+            int favourMaxPointsTotal = GodsSceneManager.MAX_FAVOR_POINTS * favourPoints.Length;
             
             int result = p_happinessConfig.GetFaithModifier(_settlersManager.AliveSettlers.Count, Mathf.RoundToInt((float)favourPointsTotal / favourMaxPointsTotal * 100f));
 

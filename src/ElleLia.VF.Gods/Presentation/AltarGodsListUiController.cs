@@ -79,7 +79,7 @@ namespace ElleLia.VF.Gods.Presentation
                 AltarGodListElementRef godRef = PanelReferences.PanelElements[1].AddRuntimeElement().GetComponent<AltarGodListElementRef>();
                 godRef.Text.SetText(god.Name);
                 godRef.Image.sprite = god.Icon;
-                godRef.PointsFill.fillAmount = _godsManager.GetFavorPoints(god) / 100f;
+                godRef.PointsFill.fillAmount = _godsManager.GetFavorPoints(god) / (float)GodsSceneManager.MAX_FAVOR_POINTS;
                 godRef.Button.onClick.AddListener(() =>
                 {
                     OnChosenGod?.Invoke(god);

@@ -181,7 +181,7 @@ namespace ElleLia.VF.Gods.Presentation
 
             _favorBarTweener?.Kill();
             _favorBarTweener = DOTween.To(() => _godFavorPointsBar.fillAmount, value => _godFavorPointsBar.fillAmount = value,
-                _currentFavorPoints / 100f, 0.2f).SetEase(Ease.OutQuad).Play();
+                _currentFavorPoints / (float)MAX_FAVOR_POINTS, 0.2f).SetEase(Ease.OutQuad).Play();
             _favorPoints.text = $"<color=#FF991F>{_currentFavorPoints}</color>/{MAX_FAVOR_POINTS}";
             RefreshRitualsList();
         }
@@ -207,7 +207,7 @@ namespace ElleLia.VF.Gods.Presentation
             _godIcon.sprite = p_god.Icon;
             _godName.text = p_god.Name;
             _godDesc.text = p_god.Description;
-            _godFavorPointsBar.fillAmount = _godsManager.GetFavorPoints(p_god) / 100f;
+            _godFavorPointsBar.fillAmount = _godsManager.GetFavorPoints(p_god) / (float)MAX_FAVOR_POINTS;
             SetupTooltip();
             SelectSacrifices();
         }
@@ -376,7 +376,7 @@ namespace ElleLia.VF.Gods.Presentation
                 return;
             }
 
-            float fillAmount = p_favorPointsEffect.GetAdditionalPoints() / 100f;
+            float fillAmount = p_favorPointsEffect.GetAdditionalPoints() / (float)MAX_FAVOR_POINTS;
 
             _favorBarTweener?.Kill();
             _favorBarTweener = DOTween.To(() => _addedFavorPoints.fillAmount, value => _addedFavorPoints.fillAmount = value,
